@@ -83,9 +83,9 @@ namespace Meltazo
 		/// </summary>
 		public static void RunCalnonoPatch(String AEndpointID)
 		{
-			// Only the Calnono product runs the patch; for any other product this method does
+			// Only the Uoke product runs the patch; for any other product this method does
 			// nothing.
-			if (ProductInfo.GetMeltazoProductID() == MeltazoProductID.Calnono)
+			if (ProductInfo.GetMeltazoProductID() == MeltazoProductID.Uoke)
 			{
 				// The patch runs at most once per endpoint ID. Success is not checked, so the
 				// endpoint is marked done even if the launch fails.
