@@ -39,8 +39,14 @@ namespace Meltazo
 			MonitorAOELib.SetWindowsAudioEngineDeviceFormatOfAudioOutputEndpoint(strSrcEndpointID);
 
 			// Start monitor AOE to AOE DSP with encoder
-			MalLgcyLib.StartGlobalMonitorAudioOutputEndpoint(strSrcEndpointID, strDstEndpointID, AEncoderFormat,
+			MeltazoLegacy.CTAUDENDPOINTRESULT eGmonRes = MalLgcyLib.StartGlobalMonitorAudioOutputEndpoint(strSrcEndpointID, strDstEndpointID, AEncoderFormat,
 				MeltazoLegacy.CTAUDOUTPUTMONITORINGFLAG.CTAUDOUTPUTMONITORINGFLAG_ReturnErrorEvenThoughFailureMayBeRecoverable);
+			if (eGmonRes != MeltazoLegacy.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_Success)
+			{
+				// Monitoring did not start, so put back the speaker config and format changed above
+				MonitorAOELib.ResetSpeakerConfig(AMalCtrl, SPK_CONFIG_MONITOR_7_1, MeltazoUtil.GetRegistrySettingsPath(strHardwareID), regstrMAOERestoreSpkConfig, regstrMAOELastSpkConfig, regstrMAOELastSpeakerSamplesPerSec, regstrMAOELastSpeakerBitsPerSample);
+				return false;
+			}
 
 			return true;
 		}

@@ -72,6 +72,11 @@ namespace Meltazo
     public class MalLgcyLib
     {
         /// <summary>
+        /// Endpoints that the simulated device reports as unavailable; tests may fill it.
+        /// </summary>
+        public static List<String> UnavailableEndpointIDs = new List<String>();
+
+        /// <summary>
         /// The running monitorings, from (source, destination) endpoint to encoder.
         /// </summary>
         private static Dictionary<Tuple<String, String>, String> dictMonitors = new Dictionary<Tuple<String, String>, String>();
@@ -79,6 +84,8 @@ namespace Meltazo
         public static MeltazoLegacy.CTAUDENDPOINTRESULT StartGlobalMonitorAudioOutputEndpoint(String ASrcEndpointID, String ADstEndpointID,
             String AEncoderFormat, MeltazoLegacy.CTAUDOUTPUTMONITORINGFLAG AFlag)
         {
+            if (UnavailableEndpointIDs.Contains(ASrcEndpointID) || UnavailableEndpointIDs.Contains(ADstEndpointID))
+                return MeltazoLegacy.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_Failure;
             dictMonitors[Tuple.Create(ASrcEndpointID, ADstEndpointID)] = AEncoderFormat;
             return MeltazoLegacy.CTAUDENDPOINTRESULT.CTAUDENDPOINTRESULT_Success;
         }

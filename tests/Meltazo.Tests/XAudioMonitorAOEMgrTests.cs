@@ -67,6 +67,23 @@ namespace Meltazo.Tests
         }
 
         [Fact]
+        public void FailedStartReportsFailureAndRestoresDevice()
+        {
+            MeltazoControl malCtrl = InitMonitor("TEST_MONITOR_START_FAILS");
+            MalLgcyLib.UnavailableEndpointIDs.Add("TEST_MONITOR_START_FAILS-dst");
+            try
+            {
+                Assert.False(XAudioMonitorAOEMgr.StartGlobalMonitorAudioOutputEndpoint(malCtrl, "DTS"));
+                Assert.Equal(3u, GetSpkConfig(malCtrl));
+                Assert.Equal("44100/16", GetFormat(malCtrl.PlaybackEndpointID));
+            }
+            finally
+            {
+                MalLgcyLib.UnavailableEndpointIDs.Clear();
+            }
+        }
+
+        [Fact]
         public void StopKeepsSpeakerConfigChangedByUser()
         {
             MeltazoControl malCtrl = InitMonitor("TEST_MONITOR_USER_CONFIG");
