@@ -45,11 +45,11 @@ namespace Meltazo
 			{
 				if (bSetSpkConfig)
 				{
-					if (AMalCtrl.GetParamInt(MeltazoControlID.SpkConfig, out uint AValue))
+					if (AMalCtrl.GetParamInt(MeltazoControlID.SpkConfig, out UInt32 uCurrSpkConfig))
 					{
                         // Restore only if the config is still the monitoring value. If the user
                         // changed it meanwhile, keep their choice and just clear the saved format.
-                        if(AValue == ASpkConfig)
+                        if(uCurrSpkConfig == ASpkConfig)
                         {
                             AMalCtrl.SetParamInt(MeltazoControlID.SpkConfig, uLastSpkConfig);
                             ResetAudioEngineDeviceFormatOfOutputEndpoint(AMalCtrl.GetCurrentPlaybackEndpointID(), ARegPath, ARegSamplesPerSecValueKey, ARegBitsPerSampleValueKey);
@@ -112,7 +112,7 @@ namespace Meltazo
                     if ((uCurrSamplesPerSec == 48000) && (uCurrBitsPerSample == 24))
                     {
                         if ((uCurrSamplesPerSec != uSamplesPerSec) || (uCurrBitsPerSample != uBitsPerSample))
-                            eGetAudEngRes = MeltazoLegacy.CSCTSetWindowsAudioEngineDeviceFormatOfAudioOutputEndpoint(AEndpointID, uSamplesPerSec, uBitsPerSample, guidCurrAudioEngineFormatExID);
+                            MeltazoLegacy.CSCTSetWindowsAudioEngineDeviceFormatOfAudioOutputEndpoint(AEndpointID, uSamplesPerSec, uBitsPerSample, guidCurrAudioEngineFormatExID);
                     }
                 }else
                 {
@@ -148,7 +148,7 @@ namespace Meltazo
         private static bool GetRestoreSpkConfig(ref bool ASetSpkConfig, ref UInt32 ALastSpkConfig, String ARegPath, String ARegRestoreKey, String ARegSpkConfigValueKey)
         {
             String strRestore = MeltazoUtil.GetCurrentUserRegistryKey(ARegPath, ARegRestoreKey, "0");
-            ASetSpkConfig = (strRestore == "1") ? true : false;
+            ASetSpkConfig = (strRestore == "1");
 
             String strLastSpkConfig = MeltazoUtil.GetCurrentUserRegistryKey(ARegPath, ARegSpkConfigValueKey, "0");
             try

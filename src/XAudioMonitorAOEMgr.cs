@@ -80,7 +80,7 @@ namespace Meltazo
 			{
 				// Monitoring counts as active only when it runs with the same encoder format that
 				// was asked for.
-				return (strEncoder == AEncoderFormat) ? true : false;
+				return (strEncoder == AEncoderFormat);
 			}else
 				return false;
 		}
