@@ -114,22 +114,21 @@ namespace Meltazo
         /// </summary>
         public static Boolean LoadProductInfo()
         {
-		    string AAppDirectory = System.AppDomain.CurrentDomain.BaseDirectory;
+		    string strAppDirectory = System.AppDomain.CurrentDomain.BaseDirectory;
 		    // The settings file is named after the running executable, so a renamed exe looks for
 		    // a differently named .dat.
-		    string ADefProdIDFileName = Util.GetAppExeNameWithoutExt() + ".dat";
-		    string ADefProdIDFileWithPath = Path.Combine(AAppDirectory, ADefProdIDFileName);
-            if ( File.Exists(ADefProdIDFileWithPath))
+		    string strProdIDFileName = Util.GetAppExeNameWithoutExt() + ".dat";
+		    string strProdIDFileWithPath = Path.Combine(strAppDirectory, strProdIDFileName);
+            if ( File.Exists(strProdIDFileWithPath))
             {
-		        string ADefAppGUID = "";
                 // The key name is itself a fixed GUID string; the value read under it must match
                 // one of the MalAppGUID constants exactly, including case and hyphens, since the
                 // switch below compares strings ordinally.
-                string ASetAppGUID = Util.GetIniFileString(ADefProdIDFileWithPath, "Settings", "6B18CF79-E415-44AF-A908-3641FB1A314E", ADefAppGUID);
+                string strAppGUID = Util.GetIniFileString(strProdIDFileWithPath, "Settings", "6B18CF79-E415-44AF-A908-3641FB1A314E", "");
                 // An empty value is treated like a missing file and returns false.
-                if ( ASetAppGUID != "" )
+                if ( strAppGUID != "" )
                 {
-					switch ( ASetAppGUID )
+					switch ( strAppGUID )
 					{
 						case MalAppGUIDMORB: 			MalProductID = MeltazoProductID.MORB; break;
 						case MalAppGUIDSaturn: 			MalProductID = MeltazoProductID.Saturn; break;
@@ -162,7 +161,7 @@ namespace Meltazo
 					// GetAppID reads MalProductID, so it must run after the switch above has
 					// assigned it; moving it earlier would publish the previous product's name.
 					App.AppID = GetAppID();
-					CurrentAppGUID = ASetAppGUID;
+					CurrentAppGUID = strAppGUID;
 					
 					// SetSupportedSoftwareFlag also reads the product ID, so it has to follow the
 					// switch; it is the only place the flag moves away from CTSSF_None.
@@ -189,14 +188,13 @@ namespace Meltazo
         /// </summary>
         public static String GetSoftwareID()
         {
-		    string AAppDirectory = System.AppDomain.CurrentDomain.BaseDirectory;
-		    string ADefProdIDFileName = Util.GetAppExeNameWithoutExt() + ".dat";
-		    string ADefProdIDFileWithPath = Path.Combine(AAppDirectory, ADefProdIDFileName);
-            if ( File.Exists(ADefProdIDFileWithPath))
+		    string strAppDirectory = System.AppDomain.CurrentDomain.BaseDirectory;
+		    string strProdIDFileName = Util.GetAppExeNameWithoutExt() + ".dat";
+		    string strProdIDFileWithPath = Path.Combine(strAppDirectory, strProdIDFileName);
+            if ( File.Exists(strProdIDFileWithPath))
             {
-                string ADefSoftware = "";
-                return ( Util.GetIniFileString(ADefProdIDFileWithPath, "General", 
-                                                              "SoftwareID", ADefSoftware) );
+                return ( Util.GetIniFileString(strProdIDFileWithPath, "General", 
+                                                              "SoftwareID", "") );
             }
             return "";
         }

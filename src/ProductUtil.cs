@@ -111,8 +111,7 @@ namespace Meltazo
 			String strPath = GetCalnonoPatchFilename();
 			if (File.Exists(strPath))
 			{
-				String strDefaultVal = "";
-			    String strVal = Util.GetIniFileString(strPath, "DM-1", AEndpointID, strDefaultVal);
+			    String strVal = Util.GetIniFileString(strPath, "DM-1", AEndpointID, "");
 			    // Only the exact value "1" suppresses the patch. An absent key returns the empty
 			    // default, and any other value also lets the patch run.
 			    bNeedRunPatch = (strVal != "1");
