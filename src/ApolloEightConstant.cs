@@ -3,7 +3,7 @@ namespace Meltazo
     public class ApolloEightConstant
     {
         /// <summary>
-        /// This is a fixed value of 4.0; the name says it is in dB.
+        /// The EQ level in dB for the Apollo8 product.
         /// </summary>
         public const double EQdbByApolloEight = 4.0;
     }
